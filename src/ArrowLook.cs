@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ArrowLook : MonoBehaviour {
+   
+    public Transform target;
+	private Vector3 parkingPosition;
+  
+	private Vector3 pos;
+	public ArrowLook() {
+        }
+   
+    // Use this for initialization
+    void Start () {
+        
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        pos = target.position;
+        // Re-aimed every frame so the arrow keeps pointing at a moving target.
+        transform.LookAt(pos);
+   
+	}
+}

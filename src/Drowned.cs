@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class Drowned : MonoBehaviour
+{
+    private bool dwrown;
+    public GameObject followCam;
+    public Drowned() {
+    }
+
+	// Use this for initialization
+	void Start () {
+        dwrown = false;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+    void OnTriggerEnter(Collider other)
+    {
+       
+
+        // Sinks whatever enters to 8 units below this trigger's local position.
+        other.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y-8f, transform.localPosition.z);
+        Invoke("sendMessageNow",2f);
+
+    }
+    void sendMessageNow() {
+        // Only the first call reports game over; later entries are ignored.
+        if (dwrown==false)
+        {
+            dwrown = true;
+            GameObject.Find("Main Camera").SendMessage("GameOverMessage",3);
+        }
+    }
+}
