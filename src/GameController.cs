@@ -350,7 +350,7 @@ public class GameController : MonoBehaviour, IPointerDownHandler {
     GameObject joystick;
 
     void getVehicle() {
-     
+        ActiveSelectedCar();
     }
 	
   
