@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 // The menus, not part of this code, would have saved the chosen car.
 PlayerPrefs.SetString("Carname", "Jeep");
-if (args.Length > 1) Application.platform = Enum.Parse<RuntimePlatform>(args[1]);
+if (args.Length > 1) Application.platform = Enum.Parse<RuntimePlatform>(args[1], true);
 Engine.buildLevel = Level.Build;
 Application.LoadLevel(args.Length > 0 ? int.Parse(args[0]) : 3);
 Engine.Frame(Level.frame);
