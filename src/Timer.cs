@@ -13,7 +13,6 @@ public class Timer : MonoBehaviour
     public void Start () {
         played = 0;
         PlayerPrefs.SetInt("Seconds", 0);
-        enabled = true;
     }
 
     // Counts scaled time, so a paused game (timeScale 0) stops the count.
