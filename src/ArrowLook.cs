@@ -5,7 +5,6 @@ public class ArrowLook : MonoBehaviour {
     public Transform target;
 	private Vector3 parkingPosition;
   
-	private Vector3 pos;
 	public ArrowLook() {
         }
    
@@ -16,9 +15,8 @@ public class ArrowLook : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        pos = target.position;
         // Re-aimed every frame so the arrow keeps pointing at a moving target.
-        transform.LookAt(pos);
+        transform.LookAt(target.position);
    
 	}
 }

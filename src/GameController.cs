@@ -81,7 +81,7 @@ public class GameController : MonoBehaviour, IPointerDownHandler {
         objectiveTyping();
        
         environmentlight = GameObject.Find("Lights");
-        audiosource=((GameObject)this.gameObject).gameObject.AddComponent<AudioSource>();
+        audiosource=gameObject.AddComponent<AudioSource>();
         audiosource.rolloffMode = AudioRolloffMode.Linear;  
       
         win = Resources.Load("Sounds/win", typeof(AudioClip)) as AudioClip;
@@ -310,9 +310,8 @@ public class GameController : MonoBehaviour, IPointerDownHandler {
     int ScoreCalculator()
     {
         
-        int scoretotal=0;
            // Each win adds 1000 to the saved score: 0 becomes 1000, 1000 becomes 2000.
-           scoretotal=PlayerPrefs.GetInt("Score") == 0 ? 1000 : PlayerPrefs.GetInt("Score") + 1000;
+           int scoretotal=PlayerPrefs.GetInt("Score") == 0 ? 1000 : PlayerPrefs.GetInt("Score") + 1000;
            PlayerPrefs.SetInt("Score", scoretotal);
              return scoretotal;
     }
