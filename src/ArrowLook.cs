@@ -5,8 +5,6 @@ public class ArrowLook : MonoBehaviour {
     public Transform target;
 	private Vector3 parkingPosition;
   
-	public ArrowLook() {
-        }
    
     // Use this for initialization
     void Start () {

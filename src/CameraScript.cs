@@ -9,8 +9,6 @@ public class CameraScript : MonoBehaviour
 
     
     public enum cameraangles { left=0,right=1,front=2,inside=3,standard=4 };
-    public CameraScript() {
-        }
    
 
 	// Use this for initialization

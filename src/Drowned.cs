@@ -4,8 +4,6 @@ public class Drowned : MonoBehaviour
 {
     private bool dwrown;
     public GameObject followCam;
-    public Drowned() {
-    }
 
 	// Use this for initialization
 	void Start () {
