@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class Drowned : MonoBehaviour
 {
-    private bool dwrown;
+    private bool drowned;
     public GameObject followCam;
 
 	// Use this for initialization
 	void Start () {
-        dwrown = false;
+        drowned = false;
 	}
 	
 	// Update is called once per frame
@@ -25,9 +25,9 @@ public class Drowned : MonoBehaviour
     }
     void sendMessageNow() {
         // Only the first call reports game over; later entries are ignored.
-        if (dwrown==false)
+        if (drowned==false)
         {
-            dwrown = true;
+            drowned = true;
             GameObject.Find("Main Camera").SendMessage("GameOverMessage",3);
         }
     }
