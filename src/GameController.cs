@@ -319,7 +319,7 @@ public class GameController : MonoBehaviour, IPointerDownHandler {
     {
         // Types one character every 0.1 s; a 30-character objective takes 3 s, then stays 3 s
         // more.
-        while (message.Length > count && count<message.Length)
+        while (count < message.Length)
         {
             yield return new WaitForSeconds(0.1f);
             Message.text += message[count];
